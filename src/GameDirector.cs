@@ -127,9 +127,10 @@ public class GameDirector : MonoBehaviour
         gameMode = _gameMode.hexagon30;
 
         hexButtonController = hexButtonRoot.GetComponentsInChildren<HexButtonController>();
+        buttonMax = hexButtonController.Length;
 
-        // buttonMax is still 0 here, so LoadData and SaveData skip the per-tile split times until
-        // PlayStart sets it. SaveData also writes today's LoginDate.
+        // LoadData and SaveData cover the per-tile split times of buttonMax tiles. SaveData also
+        // writes today's LoginDate.
         LoadData();
 
         SaveData();
@@ -578,7 +579,6 @@ public class GameDirector : MonoBehaviour
     private void ResetDailyData() {
         dailyData.date = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm;ss");
         dailyData.delta = timeLimit;
-        // Does nothing while buttonMax is 0.
         for (int i = 0; i < buttonMax; i++)
         {
             dailyData.timeArray[i] = timeLimit;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 public class UnityAdsController : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class UnityAdsController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // timer is never reset, so once past wait (60 s) ShowAd runs every frame.
+        // ShowAd resets timer, so one ad comes every wait (60 s).
         timer += Time.deltaTime;
         if (timer > wait)
         {
@@ -28,5 +29,7 @@ public class UnityAdsController : MonoBehaviour
 
     public void ShowAd()
     {
+        timer = 0;
+        Advertisement.Show();
     }
 }

@@ -40,9 +40,9 @@ public class SceneBuilder
             Child(button, "Text").AddComponent<Text>();
         }
 
-        director.Timer = timer = Timer("Timer");
-        director.DailyTime = dailyTime = Timer("DailyTime");
-        director.RecordTime = recordTime = Timer("RecordTime");
+        director.Timer = timer = TextObject<TimerController>("Timer");
+        director.DailyTime = dailyTime = TextObject<TimerController>("DailyTime");
+        director.RecordTime = recordTime = TextObject<TimerController>("RecordTime");
         dailyNewRecord = NewRecord(dailyTime);
         recordNewRecord = NewRecord(recordTime);
 
@@ -52,9 +52,7 @@ public class SceneBuilder
         director.playCount = playCount = new GameObject("PlayCount");
         Child(playCount, "Text").AddComponent<Text>();
 
-        clock = new GameObject("Clock");
-        clock.AddComponent<Text>();
-        clock.AddComponent<ClockController>();
+        clock = TextObject<ClockController>("Clock");
 
         startButton = SpriteObject<StartButtonController>(new GameObject("StartButton"), sprites[33], new Color(1f, 1f, 1f, 1f));
         stopButton = SpriteObject<StopButtonController>(new GameObject("StopButton"), sprites[32], new Color(1f, 1f, 1f, 1f));
@@ -83,12 +81,12 @@ public class SceneBuilder
         return target;
     }
 
-    private static GameObject Timer(string name)
+    private static GameObject TextObject<T>(string name) where T : Component, new()
     {
-        GameObject timer = new GameObject(name);
-        timer.AddComponent<Text>();
-        timer.AddComponent<TimerController>();
-        return timer;
+        GameObject target = new GameObject(name);
+        target.AddComponent<Text>();
+        target.AddComponent<T>();
+        return target;
     }
 
     private static GameObject NewRecord(GameObject parent)

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using GoogleMobileAds.Api;
 public class AdMobController : MonoBehaviour {
+    private BannerView topBanner;
+    private BannerView bottomBanner;
 
 	// Use this for initialization
 	void Start () {
@@ -12,6 +14,12 @@ public class AdMobController : MonoBehaviour {
 	void Update () {
 	
 	}
+
+    void OnDestroy () {
+        topBanner.Destroy();
+        bottomBanner.Destroy();
+    }
+
     private void RequestBanner()
     {
         string adUnitId = "YOUR_TOP_BANNER_AD_UNIT_ID";
@@ -25,9 +33,10 @@ public class AdMobController : MonoBehaviour {
                 .AddTestDevice(AD_TEST_DEVICE)
                 .Build();
         banner.LoadAd(request);
+        topBanner = banner;
 
-        // The same local variables are reused for the second banner, so only the bottom banner
-        // stays referenced here.
+        // The same local variables are reused for the second banner; both banners are kept so that
+        // OnDestroy destroys them.
         adUnitId = "YOUR_BOTTOM_BANNER_AD_UNIT_ID";
 
         banner = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
@@ -36,6 +45,7 @@ public class AdMobController : MonoBehaviour {
                 .AddTestDevice(AD_TEST_DEVICE)
                 .Build();
         banner.LoadAd(request);
+        bottomBanner = banner;
     }
 
 }

@@ -351,8 +351,8 @@ public class GameDirector : MonoBehaviour
     {
         for (int i = 0; i < array.Length; i++)
         {
-            // Random.Range with ints excludes the upper bound, so j covers every index.
-            int j = Random.Range(0, array.Length);
+            // Random.Range with ints excludes the upper bound, so j covers i and every later index.
+            int j = Random.Range(i, array.Length);
 
             int temp = array[i];
             array[i] = array[j];
@@ -519,7 +519,7 @@ public class GameDirector : MonoBehaviour
 
     private void InsertRecordData()
     {
-        string keyDate = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm;ss");
+        string keyDate = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
         // tail = min(recordCount, recordMax-1). When the table is full, the slowest entry is
         // dropped instead of shifting past the end.
         int tail = recordMax - 1;
@@ -577,8 +577,10 @@ public class GameDirector : MonoBehaviour
     }
 
     private void ResetDailyData() {
-        dailyData.date = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm;ss");
+        dailyData.date = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
         dailyData.delta = timeLimit;
+        // A new array, because InsertRecordData may share the old one with the all-time table.
+        dailyData.timeArray = new float[buttonMax];
         for (int i = 0; i < buttonMax; i++)
         {
             dailyData.timeArray[i] = timeLimit;

@@ -2,6 +2,7 @@ using UnityEngine;
 using GoogleMobileAds.Api;
 
 public class UnityAdmobController : MonoBehaviour {
+    private BannerView bannerView;
 
     // Use this for initialization
     void Start () {
@@ -13,13 +14,15 @@ public class UnityAdmobController : MonoBehaviour {
 		
 	}
 
+    void OnDestroy () {
+        bannerView.Destroy();
+    }
+
     /// <summary>
-    /// Requests one standard banner at the top. The view isn't kept, so nothing here hides or
-    /// destroys it.
+    /// Requests one standard banner at the top. The view is kept so that OnDestroy destroys it.
     /// </summary>
     private void RequestBanner() {
         string adUnitId = "YOUR_ADMOB_BANNER_UNIT_ID";
-        BannerView bannerView;
         bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
 
         AdRequest request = new AdRequest.Builder().Build();

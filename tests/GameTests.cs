@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -147,6 +148,13 @@ public class GameTests
         Assert.Equal("0:50.00", Text(scene.dailyTime));
         Frames(1);
         Assert.Equal(("3:00.00", "0:40.00"), (Text(scene.dailyTime), Text(scene.recordTime)));
+        // A new day while running, after a game that set both bests, keeps the best's split times.
+        PlayGame(0, 100);
+        float[] splits = Splits("RecordTimeA000");
+        typeof(GameDirector).GetField("dateValueOld", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene.gameDirector.GetComponent<GameDirector>(), 20000101);
+        Frames(1);
+        Assert.Equal("3:00.00", Text(scene.dailyTime));
+        Assert.Equal(splits, Splits("RecordTimeA000"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): no network, no ad; LoadAd
-// writes one line to stdout naming the ad unit, size, position and test devices.
+// writes one line to stdout naming the ad unit, size, position and test devices, and Destroy one
+// naming the ad unit.
 using System;
 using System.Collections.Generic;
 
@@ -53,5 +54,7 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) => (this.adUnitId, this.adSize, this.position) = (adUnitId, adSize, position);
 
         public void LoadAd(AdRequest request) => Console.WriteLine("Banner ad " + adUnitId + ": " + adSize + " at " + position + ", " + request);
+
+        public void Destroy() => Console.WriteLine("Banner ad " + adUnitId + " destroyed");
     }
 }

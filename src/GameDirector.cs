@@ -12,7 +12,7 @@ public class GameDirector : MonoBehaviour
     public GameObject hexButtonRoot;
     private HexButtonController[] hexButtonController;
     public Sprite[] hexButtonSprite;
-    private AudioSource[] AudoiSourceComponent;
+    private AudioSource[] audioSourceComponent;
     public GameObject Timer;
     private TimerController timerController;
     public GameObject DailyTime;
@@ -120,7 +120,7 @@ public class GameDirector : MonoBehaviour
 
         playCountTextComponent = playCount.GetComponentInChildren<Text>();
 
-        AudoiSourceComponent = gameObject.GetComponents<AudioSource>();
+        audioSourceComponent = gameObject.GetComponents<AudioSource>();
 
         currentIndex = 0;
 
@@ -313,7 +313,7 @@ public class GameDirector : MonoBehaviour
     {
         if (audioFlag)
         {
-            AudoiSourceComponent[(int)no].Play();
+            audioSourceComponent[(int)no].Play();
         }
     }
 

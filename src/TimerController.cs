@@ -20,16 +20,15 @@ public class TimerController : MonoBehaviour
     {
     }
     /// <summary>
-    /// Shows minutes:seconds.hundredths through the fields hour, min and millisecond, e.g. 75.456
-    /// gives "1:15.45".
+    /// Shows minutes:seconds.hundredths, e.g. 75.456 gives "1:15.45".
     /// </summary>
     public void UpdateText(float delta) {
         this.delta = delta;
         int time = (int)delta;
-        int hour = (time % 3600) / 60;
-        int min = time % 60;
-        int millisecond = (int)((this.delta - time) * 100f);
-        string timeString = hour.ToString("0") + ":" + min.ToString("00") + "." + millisecond.ToString("00");
+        int minute = (time % 3600) / 60;
+        int second = time % 60;
+        int hundredth = (int)((this.delta - time) * 100f);
+        string timeString = minute.ToString("0") + ":" + second.ToString("00") + "." + hundredth.ToString("00");
         textComponent.text = timeString;
     }
 }

@@ -197,7 +197,7 @@ public class GameDirector : MonoBehaviour
         hexButtonRoot.SetActive(true);
     }
 
-    private void ExecutePlay(float delta) {
+    private void ExecutePlay(float deltaTime) {
         // The day is an integer made of year, month and day digits. Any change, including a
         // rollover mid-session, clears today's best.
         dateValueNow = System.Convert.ToInt32(System.DateTime.Now.ToString("yyyyMMdd"));
@@ -226,7 +226,7 @@ public class GameDirector : MonoBehaviour
             case _playStatus.countdown:
                 if (countDownTimer > 0f)
                 {
-                    countDownTimer -= delta;
+                    countDownTimer -= deltaTime;
                     if (countDownTimer < 0f)
                     {
                         countDownTimer = 0f;
@@ -519,7 +519,7 @@ public class GameDirector : MonoBehaviour
 
     private void InsertRecordData()
     {
-        string keyDate = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+        string date = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
         // tail = min(recordCount, recordMax-1). When the table is full, the slowest entry is
         // dropped instead of shifting past the end.
         int tail = recordMax - 1;
@@ -543,7 +543,7 @@ public class GameDirector : MonoBehaviour
                     // Moves array references, not copies.
                     recordData[j + 1].timeArray = recordData[j].timeArray;
                 }
-                recordData[i].date = keyDate;
+                recordData[i].date = date;
                 recordData[i].delta = delta;
                 recordData[i].timeArray = timeArray;
                 if (recordCount < recordMax)
@@ -561,7 +561,7 @@ public class GameDirector : MonoBehaviour
 
         if (delta < dailyData.delta)
         {
-            dailyData.date = keyDate;
+            dailyData.date = date;
             dailyData.delta = delta;
             dailyData.timeArray = timeArray;
             dailyNewRecordController.Show();

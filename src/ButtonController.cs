@@ -31,7 +31,6 @@ public class ButtonController : MonoBehaviour {
 	}
     void FixedUpdate()
     {
-        float deltaTime = Time.deltaTime;
     }
     /// <summary>
     /// Re-enables the button and sets its label, so a used button can be given a new number.

@@ -419,7 +419,7 @@ public class GameDirector : MonoBehaviour
     }
 
     public void SwitchAudio() {
-        audioFlag = audioFlag ? false : true;
+        audioFlag = !audioFlag;
     }
     public bool IsAudio() {
         return audioFlag;
@@ -490,7 +490,7 @@ public class GameDirector : MonoBehaviour
         for (int recordNo = 0; recordNo < recordCount; recordNo++) {
             keyDate = "RecordDate" + recordNo.ToString("000");
             PlayerPrefs.SetString(keyDate, recordData[recordNo].date);
-            keyTime = "RecordTime" + recordNo.ToString("000"); ;
+            keyTime = "RecordTime" + recordNo.ToString("000");
             PlayerPrefs.SetFloat(keyTime, recordData[recordNo].delta);
             for (int buttonNo = 0; buttonNo < buttonMax; buttonNo++)
             {

@@ -18,8 +18,7 @@ public class HexButtonController : MonoBehaviour
         no = 0;
         interactable = true;
         spriteRendererComponent = GetComponent<SpriteRenderer>();
-        Color color = new Color(1f, 1f, 1f, 0.95f);
-        spriteRendererComponent.color = color;
+        spriteRendererComponent.color = new Color(1f, 1f, 1f, 0.95f);
 
         gameDirector = GameObject.Find("GameDirector");
         gameDirectorComponent = gameDirector.GetComponent<GameDirector>();
@@ -33,7 +32,6 @@ public class HexButtonController : MonoBehaviour
 
     void FixedUpdate()
     {
-        float deltaTime = Time.deltaTime;
     }
 
     public void Init(int no)
@@ -41,15 +39,13 @@ public class HexButtonController : MonoBehaviour
         this.no = no;
         // The sprite index equals the tile number, so every dealt number needs a matching sprite.
         spriteRendererComponent.sprite = gameDirectorComponent.GetSprite(no);
-        Color color = new Color(0.9725f, 0.9098f, 0f, 1f);
-        spriteRendererComponent.color = color;
+        spriteRendererComponent.color = new Color(0.9725f, 0.9098f, 0f, 1f);
         interactable = true;
     }
     public void Empty(int no) {
         this.no = no;
         spriteRendererComponent.sprite = gameDirectorComponent.GetSprite(no);
-        Color color = new Color(1f, 1f, 1f, 0.95f);
-        spriteRendererComponent.color = color;
+        spriteRendererComponent.color = new Color(1f, 1f, 1f, 0.95f);
         interactable = false;
     }
 
@@ -61,8 +57,7 @@ public class HexButtonController : MonoBehaviour
     {
         if (gameDirectorComponent.CheckNumber(no))
         {
-            Color color = new Color(0.2f, 0.2f, 0.2f, 0.5f);
-            spriteRendererComponent.color = color;
+            spriteRendererComponent.color = new Color(0.2f, 0.2f, 0.2f, 0.5f);
             interactable = false;
             gameDirectorComponent.PlayAudioOK();
         }

@@ -26,13 +26,11 @@ public class SoundSwitchController : MonoBehaviour {
         {
             if (flag)
             {
-                Color color = new Color(0.5f, 0.75f, 1f, 1f);
-                spriteRendererComponent.color = color;
+                spriteRendererComponent.color = new Color(0.5f, 0.75f, 1f, 1f);
             }
             else
             {
-                Color color = new Color(0.5f, 0.5f, 0.5f, 1f);
-                spriteRendererComponent.color = color;
+                spriteRendererComponent.color = new Color(0.5f, 0.5f, 0.5f, 1f);
             }
         }
         optionFlag = flag;
